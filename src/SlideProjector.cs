@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Both Unity callbacks are empty, so attaching this has no effect.
+/// </summary>
+public class SlideProjector : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+}
