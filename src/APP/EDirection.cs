@@ -1,0 +1,6 @@
+namespace APP
+{
+	public enum EDirection {
+		Right, Left, Up, Down
+	}
+}
