@@ -11,7 +11,7 @@ namespace Facebook
 {
 	public delegate void FacebookDelegate(FBResult result);
 
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET, POST }
 
 	public class FBResult
 	{

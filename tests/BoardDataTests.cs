@@ -12,7 +12,7 @@ public class BoardDataTests
 
 	// Lays the given columns (column, face-down count, cards) out, every other card in the stock, and
 	// saves the board (joinColumn does).
-	public static void Arrange(params (int column, int hidden, int[] cards)[] layout)
+	internal static void Arrange(params (int column, int hidden, int[] cards)[] layout)
 	{
 		for (int i = 0; i < 13; i++)
 		{
@@ -28,7 +28,7 @@ public class BoardDataTests
 	}
 
 	// Aces to Queens on the foundations 9-12, one suit each; the King of suit s on tableau column s.
-	public static void ArrangeKingsLeft()
+	internal static void ArrangeKingsLeft()
 	{
 		Arrange(Enumerable.Range(0, 4).SelectMany(s => new[] {
 			(9 + s, 0, Enumerable.Range(13 * s, 12).ToArray()), (s, 0, new[] { 13 * s + 12 }) }).ToArray());
