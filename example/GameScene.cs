@@ -139,11 +139,7 @@ public static class GameScene
 	private static Vector2 aim(string name)
 	{
 		Bounds box = find(name).GetComponent<BoxCollider>().bounds;
-		Camera camera = Camera.main;
-		float height = camera.orthographicSize * 2, width = height * Screen.width / Screen.height;
-		Vector3 centre = camera.transform.position;
-		return new Vector2(((box.min.x + 0.05f - centre.x) / width + 0.5f) * Screen.width,
-		                   ((box.max.y - 0.05f - centre.y) / height + 0.5f) * Screen.height);
+		return Camera.main.WorldToScreenPoint(new Vector3(box.min.x + 0.05f, box.max.y - 0.05f, box.max.z));
 	}
 
 	private static void touch(Vector2 position, TouchPhase phase)

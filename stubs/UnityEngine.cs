@@ -263,6 +263,14 @@ namespace UnityEngine
 			                   centre.y + (position.y / Screen.height - 0.5f) * height, centre.z + position.z);
 		}
 
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			float height = orthographicSize * 2, width = height * Screen.width / Screen.height;
+			Vector3 centre = transform.position;
+			return new Vector3(((position.x - centre.x) / width + 0.5f) * Screen.width,
+			                   ((position.y - centre.y) / height + 0.5f) * Screen.height, position.z - centre.z);
+		}
+
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)), new Vector3(0, 0, 1));
