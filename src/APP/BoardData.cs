@@ -130,7 +130,10 @@ namespace APP
 				again = false;
 				for(int i=0;i<9;i++)
 				{
-					for(int f=9;f<13 && i != 7 && columns[i].cards.Count > 0;f++)
+					//The stock's cards are not open
+					if(i == 7)
+						continue;
+					for(int f=9;f<13 && columns[i].cards.Count > 0;f++)
 					{
 						List<int> top = columns[i].cards.GetRange(columns[i].cards.Count-1,1);
 						if(isJoinable(top,f))
