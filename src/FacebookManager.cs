@@ -143,6 +143,7 @@ public class FacebookManager : MonoBehaviour
 		ss.Apply();		
 		//
 		byte[] screenshot = ss.EncodeToPNG();
+		Destroy(ss);
 		//
 		var wwwForm = new WWWForm();
 		// no_story asks Facebook not to create its own story for the upload, since a feed post

@@ -124,6 +124,9 @@ namespace UnityEngine
 	{
 		public virtual string name { get; set; }
 
+		// Frees an asset's native memory; the stand-in's textures hold only managed memory, so nothing is left to free.
+		public static void Destroy(Object obj) { }
+
 		// Clones a game object with its components, copying their public fields as Unity copies a prefab's
 		// serialized ones; the clone is active.
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)

@@ -141,16 +141,19 @@ public class DrawingTests
 		SlideFrameByFrame slide = quad<SlideFrameByFrame>();
 		slide.material = atlas;
 		slide.frames = new[] { new ImageZone(0, 0, 64, 64), new ImageZone(64, 0, 64, 64), new ImageZone(128, 0, 64, 64) };
-		Host.RunFrame(0.01f);
+		slide.loop = false;
+		Host.RunFrame(0.03f);
+		// Redrawn every frame of 0.03 s, it steps once a period of 1/24 s: after 0.06, 0.09, 0.12, 0.15,
+		// 0.18 s; without loop it then keeps the last frame, with loop it starts again.
 		string shown = "";
-		for (int frame = 1; frame <= 4; frame++)
+		for (int frame = 1; frame <= 7; frame++)
 		{
-			// It draws on a Redraw whose frame's delta time exceeds the last drawn one by a period.
+			slide.loop = frame == 7;
 			slide.Redraw = true;
-			Host.RunFrame(0.01f + 0.05f * frame);
-			shown += (int)System.Math.Round(uv(slide)[0].x * 4);
+			Host.RunFrame(0.03f);
+			shown += uv(slide) == null ? "-" : "" + (int)System.Math.Round(uv(slide)[0].x * 4);
 		}
-		Assert.Equal("0120", shown);
+		Assert.Equal("-011220", shown);
 	}
 
 	[Fact]

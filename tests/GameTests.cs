@@ -144,6 +144,22 @@ public class GameTests
 	}
 
 	[Fact]
+	public void ATouchBegunOnEmptySpaceMovesNothing()
+	{
+		BoardDataTests.Arrange((1, 1, new[] { 40, 18 }));
+		start();
+		Vector3 before = at("18");
+		Vector2 card = Camera.main.WorldToScreenPoint(before);
+		foreach (var (position, phase) in new[] { (new Vector2(1, 1), TouchPhase.Began), (card, TouchPhase.Moved), (card, TouchPhase.Ended) })
+		{
+			Input.touches = new[] { new Touch { position = position, phase = phase } };
+			Host.RunFrame();
+		}
+		Assert.Equal(new[] { 40, 18 }, column(1));
+		Assert.Equal(before, at("18"));
+	}
+
+	[Fact]
 	public void AutoCompleteMovesTheCardsToTheFoundations()
 	{
 		BoardDataTests.ArrangeKingsLeft();

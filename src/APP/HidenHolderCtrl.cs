@@ -41,6 +41,9 @@ namespace APP
 		public void Initialize()
 		{
 			ColumnData theColumn = BoardData.Instance.getColumnData(7);
+			DORDAVIO.Draw.ToggleUV toggleUv = this.gameObject.GetComponent<DORDAVIO.Draw.ToggleUV>();
+			toggleUv.TurnOn = theColumn.cards.Count > 0;
+			toggleUv.UIRefresh();
 			if(theColumn.cards.Count < 1)
 				return;
 			//

@@ -43,6 +43,7 @@ namespace APP
 			// CARD_LAYER_STEP_X each.
 			if(theColumn.cards.Count > 3)
 				topStart = theColumn.cards.Count - 3;
+			showCount = theColumn.cards.Count - topStart;
 			//
 			for(int i=0;i<topStart;i++)
 			{

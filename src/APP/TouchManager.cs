@@ -15,6 +15,7 @@ namespace APP{
 		private List<GameObject> _newTouchList = new List<GameObject>(); //track on new touch
 		private GameObject[] _oldTouchList; // track on old touch
 		private RaycastHit _hit; // recording touch point
+		private Vector3 _lastHitPoint; // last point hit, kept through a frame whose raycast misses
 		private Vector3 touchedPosition; //touched position
 		private bool dragAndDrop = false; //start to drag
 		private float _minDistanceAsSwipeScreen; //minimum distance as a swipe
@@ -45,6 +46,7 @@ namespace APP{
 				{	
 					//Hitted Object
 					GameObject hittedObj = _hit.transform.gameObject;
+					_lastHitPoint = _hit.point;
 					_newTouchList.Add(hittedObj);
 					Vector3 screenToWorldPos = mainCamera.ScreenToWorldPoint(touch.position);
 					
@@ -54,14 +56,14 @@ namespace APP{
 						// The touch position is sent in world coordinates, not screen pixels.
 						focusObj.SendMessage(Constant.TOUCH_DOWN_TRIGGER,screenToWorldPos,SendMessageOptions.DontRequireReceiver);
 					}
-					if(touch.phase == TouchPhase.Ended)
+					if(touch.phase == TouchPhase.Ended && focusObj != null)
 					{
 						focusObj.SendMessage(Constant.TOUCH_UP_TRIGGER,screenToWorldPos,SendMessageOptions.DontRequireReceiver);
 						focusObj = null;
 					}
-					if(touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved)
+					if((touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved) && focusObj != null)
 						focusObj.SendMessage(Constant.TOUCH_STAY_TRIGGER,screenToWorldPos,SendMessageOptions.DontRequireReceiver);
-					if(touch.phase == TouchPhase.Canceled)
+					if(touch.phase == TouchPhase.Canceled && focusObj != null)
 					{
 						focusObj.SendMessage(Constant.TOUCH_EXIT_TRIGGER,screenToWorldPos,SendMessageOptions.DontRequireReceiver);
 						//Lost focus
@@ -87,7 +89,7 @@ namespace APP{
 					if(!_newTouchList.Contains(oldObj))
 					{
 						//0 touch count: has to exit all
-						oldObj.SendMessage(Constant.TOUCH_EXIT_TRIGGER,_hit.point,SendMessageOptions.DontRequireReceiver);
+						oldObj.SendMessage(Constant.TOUCH_EXIT_TRIGGER,_lastHitPoint,SendMessageOptions.DontRequireReceiver);
 					}
 				}
 			}

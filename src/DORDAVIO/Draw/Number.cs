@@ -93,7 +93,7 @@ namespace DORDAVIO.Draw{
 			}
 			// The sign always takes slot 0, which the loop above never fills.
 			if(!absolateMode){
-				if(value > 0)
+				if(value >= 0)
 					digits[0] = new DigitElement(DigitType.Positive);
 				else
 					digits[0] = new DigitElement(DigitType.Negative);

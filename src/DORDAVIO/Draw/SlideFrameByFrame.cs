@@ -16,7 +16,8 @@ namespace DORDAVIO.Draw
 		//Input pa umiddelbar behov af animation:
 		private bool _redraw = true;
 		/// <summary>
-		/// Write-only; setting true makes the next Update call draw once.
+		/// Write-only; setting true lets the next Update call draw once, when a frame period has passed since
+		/// the last step. Set it every frame to play the frames.
 		/// </summary>
 		public bool Redraw {
 			set {
@@ -29,7 +30,7 @@ namespace DORDAVIO.Draw
 			this.renderer.material = material;
 			this._redraw = true;
 			
-			this._prevDeltaTime = Time.deltaTime;
+			this._prevDeltaTime = Time.time;
 		}
 		
 		// Update is called once per frame
@@ -42,25 +43,28 @@ namespace DORDAVIO.Draw
 				return;
 			}
 			else{
-				this._prevDeltaTime = Time.deltaTime;
+				this._prevDeltaTime = Time.time;
 				this._currentFrame = 0;
 			}
 		}
 		
 		private void draw(){
-			float diffTime = Time.deltaTime - this._prevDeltaTime;
-			// No mesh change while the difference is under one frame period, about 0.0417 at 24
-			// fps.
+			float diffTime = Time.time - this._prevDeltaTime;
+			// No mesh change until one frame period, about 0.0417 s at 24 fps, has passed since the
+			// last step.
 			if(diffTime < 1.0f / this.fps){
 				return;
 			}
-			// Only the part beyond one period is added.
-			this._prevDeltaTime += diffTime - 1.0f / this.fps;
+			// The step time moves on by one period, so the time beyond it counts toward the next step.
+			this._prevDeltaTime += 1.0f / this.fps;
 			
 			// With loop set, the index wraps back to 0 after the last frame.
 			if(this.loop && this._currentFrame >= this.frames.Length){
 				this._currentFrame = 0;
 			}
+			// Without loop, the last frame stays once the index has passed it.
+			if(this._currentFrame >= this.frames.Length)
+				return;
 			
 			this.draw(this.frames[this._currentFrame]);
 			
