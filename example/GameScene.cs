@@ -136,13 +136,13 @@ public static class GameScene
 	}
 
 	// Just inside the top-left corner of the object's box, in screen pixels.
-	private static Vector2 aim(string name)
+	public static Vector2 aim(string name)
 	{
 		Bounds box = find(name).GetComponent<BoxCollider>().bounds;
 		return Camera.main.WorldToScreenPoint(new Vector3(box.min.x + 0.05f, box.max.y - 0.05f, box.max.z));
 	}
 
-	private static void touch(Vector2 position, TouchPhase phase)
+	public static void touch(Vector2 position, TouchPhase phase)
 	{
 		Input.touches = new[] { new Touch { position = position, phase = phase } };
 		Host.RunFrame();

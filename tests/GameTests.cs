@@ -149,12 +149,9 @@ public class GameTests
 		BoardDataTests.Arrange((1, 1, new[] { 40, 18 }));
 		start();
 		Vector3 before = at("18");
-		Vector2 card = Camera.main.WorldToScreenPoint(before);
-		foreach (var (position, phase) in new[] { (new Vector2(1, 1), TouchPhase.Began), (card, TouchPhase.Moved), (card, TouchPhase.Ended) })
-		{
-			Input.touches = new[] { new Touch { position = position, phase = phase } };
-			Host.RunFrame();
-		}
+		GameScene.touch(new Vector2(1, 1), TouchPhase.Began);
+		GameScene.touch(GameScene.aim("18"), TouchPhase.Moved);
+		GameScene.touch(GameScene.aim("18"), TouchPhase.Ended);
 		Assert.Equal(new[] { 40, 18 }, column(1));
 		Assert.Equal(before, at("18"));
 	}
