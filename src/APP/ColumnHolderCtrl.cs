@@ -15,12 +15,10 @@ namespace APP
 		#region Ect_Events
 		void Awake()
 		{ 
-			int hW = (int)Screen.height;
-			int wW = (int)Screen.width;
-			float cellHei = Camera.main.orthographicSize * 2;
-			float cellWid = cellHei*wW/hW;
+			float worldHeight = Camera.main.orthographicSize * 2;
+			float worldWidth = worldHeight*Screen.width/Screen.height;
 			//
-			float space = (float)(cellWid - Constant.CARD_LAYER_STEP_X * 2);
+			float space = worldWidth - Constant.CARD_LAYER_STEP_X * 2;
 			// Seven columns share the width left after two X steps, each centred in its slot.
 			float margin = space/7.0f;
 			//

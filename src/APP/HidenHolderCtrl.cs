@@ -18,19 +18,17 @@ namespace APP
 		#region Ect_Events
 		void Awake()
 		{
-			int hW = (int)Screen.height;
-			int wW = (int)Screen.width;
-			float cellHei = Camera.main.orthographicSize * 2;
+			float worldHeight = Camera.main.orthographicSize * 2;
 			// World width follows from the orthographic height and aspect; e.g. size 5 on
-			// 1920x1080 gives height 10 and width about 5.63.
-			float cellWid = cellHei*wW/hW;
+			// a 1080-wide, 1920-high screen gives height 10 and width about 5.63.
+			float worldWidth = worldHeight*Screen.width/Screen.height;
 			//
-			float space = (float)(cellWid - Constant.CARD_LAYER_STEP_X * 2);
+			float space = worldWidth - Constant.CARD_LAYER_STEP_X * 2;
 			// The width left after two X steps is split into six margins; this holder sits centred
 			// in the first slot.
 			float margin = space/6.0f;
 			//
-			this.transform.localPosition = new Vector3(margin/2 - cellWid/2,this.transform.localPosition.y,
+			this.transform.localPosition = new Vector3(margin/2 - worldWidth/2,this.transform.localPosition.y,
 			                                           this.transform.localPosition.z);
 			//Initialize audio
 			auManager = GameObject.Find("AudioManager");

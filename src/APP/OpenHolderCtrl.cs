@@ -18,15 +18,13 @@ namespace APP
 		#region ECT_events
 		void Awake()
 		{ 
-			int hW = (int)Screen.height;
-			int wW = (int)Screen.width;
-			float cellHei = Camera.main.orthographicSize * 2;
-			float cellWid = cellHei*wW/hW;
+			float worldHeight = Camera.main.orthographicSize * 2;
+			float worldWidth = worldHeight*Screen.width/Screen.height;
 			//
-			float space = (float)(cellWid - Constant.CARD_LAYER_STEP_X * 2);
+			float space = worldWidth - Constant.CARD_LAYER_STEP_X * 2;
 			float margin = space/6.0f;
 			//
-			this.transform.localPosition = new Vector3(3*margin/2 - cellWid/2,this.transform.localPosition.y,
+			this.transform.localPosition = new Vector3(3*margin/2 - worldWidth/2,this.transform.localPosition.y,
 			                                           this.transform.localPosition.z);
 		}
 		#endregion

@@ -15,16 +15,14 @@ namespace APP
 		#region Ect_Events
 		void Awake()
 		{ 
-			int hW = (int)Screen.height;
-			int wW = (int)Screen.width;
-			float cellHei = Camera.main.orthographicSize * 2;
-			float cellWid = cellHei*wW/hW;
+			float worldHeight = Camera.main.orthographicSize * 2;
+			float worldWidth = worldHeight*Screen.width/Screen.height;
 			//
-			float space = (float)(cellWid - Constant.CARD_LAYER_STEP_X * 2);
+			float space = worldWidth - Constant.CARD_LAYER_STEP_X * 2;
 			float margin = space/6.0f;
 			//
 			int pIdx = (columnIdx - 9);
-			this.transform.localPosition = new Vector3(cellWid/2 - margin/2*(pIdx*2+1),this.transform.localPosition.y,
+			this.transform.localPosition = new Vector3(worldWidth/2 - margin/2*(pIdx*2+1),this.transform.localPosition.y,
 			                                           this.transform.localPosition.z);
 		}
 		#endregion
