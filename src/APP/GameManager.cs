@@ -51,9 +51,9 @@ namespace APP
 				//Play sound 
 				PlaySound("au_winner");
 				//
-				GameObject windDialog = GameObject.Find(Constant.WINNER_DIALOG_NAME);
-				if(windDialog != null)
-					windDialog.transform.localPosition -= new Vector3(0,0,8.0f);
+				GameObject winnerDialog = GameObject.Find(Constant.WINNER_DIALOG_NAME);
+				if(winnerDialog != null)
+					winnerDialog.transform.localPosition -= new Vector3(0,0,8.0f);
 			}
 		}
 

@@ -100,9 +100,9 @@ namespace APP{
 		//Forward action
 		private void forwardAction(Vector3 firstPos,Vector3 secondPos)
 		{ 
-			bool isHozitolDirect = Mathf.Abs(firstPos.x - secondPos.x) > Mathf.Abs(firstPos.y - secondPos.y) ? true : false;
+			bool isHorizontalDirect = Mathf.Abs(firstPos.x - secondPos.x) > Mathf.Abs(firstPos.y - secondPos.y);
 			EDirection direct = EDirection.Right;
-			if(isHozitolDirect)
+			if(isHorizontalDirect)
 			{ 
 				if(firstPos.x < secondPos.x)
 				{ 

@@ -10,7 +10,7 @@ namespace DORDAVIO.Draw
 		public float fps = 24.0f;
 		public bool loop = true;
 		
-		private float _prevDeltaTime;
+		private float _prevStepTime;
 		private int _currentFrame;
 		
 		//Input pa umiddelbar behov af animation:
@@ -30,7 +30,7 @@ namespace DORDAVIO.Draw
 			this.renderer.material = material;
 			this._redraw = true;
 			
-			this._prevDeltaTime = Time.time;
+			this._prevStepTime = Time.time;
 		}
 		
 		// Update is called once per frame
@@ -43,20 +43,20 @@ namespace DORDAVIO.Draw
 				return;
 			}
 			else{
-				this._prevDeltaTime = Time.time;
+				this._prevStepTime = Time.time;
 				this._currentFrame = 0;
 			}
 		}
 		
 		private void draw(){
-			float diffTime = Time.time - this._prevDeltaTime;
+			float diffTime = Time.time - this._prevStepTime;
 			// No mesh change until one frame period, about 0.0417 s at 24 fps, has passed since the
 			// last step.
 			if(diffTime < 1.0f / this.fps){
 				return;
 			}
 			// The step time moves on by one period, so the time beyond it counts toward the next step.
-			this._prevDeltaTime += 1.0f / this.fps;
+			this._prevStepTime += 1.0f / this.fps;
 			
 			// With loop set, the index wraps back to 0 after the last frame.
 			if(this.loop && this._currentFrame >= this.frames.Length){
