@@ -85,7 +85,6 @@ namespace DORDAVIO
 						break;
 				}
 			gameObject.transform.position = pos;
-				return;
 			}
 		}
 	}

@@ -54,10 +54,10 @@ namespace DORDAVIO.Draw{
 		
 		private void  draw(){
 			redraw = false;
-			int temp = Mathf.Abs(value);
+			int remaining = Mathf.Abs(value);
 			// With fixLength set, exactly that many digits are drawn: 42 with fixLength 5 gives
 			// 00042, and higher digits beyond the length are dropped.
-			int subLength = fixLength > 0 ? fixLength : temp.ToString().Length;
+			int subLength = fixLength > 0 ? fixLength : remaining.ToString().Length;
 			int length = subLength;
 			
 			int group = 0;
@@ -82,8 +82,8 @@ namespace DORDAVIO.Draw{
 			// Digits fill from the right end, with a separator after every third digit while any
 			// remain. -1234567 with sign and grouping gives length 10: "-1,234,567".
 			for(int i=1; i<=subLength; i++){
-				digits[length - 1 - j] = new DigitElement(temp % 10);
-				temp = (temp - temp % 10) / 10;
+				digits[length - 1 - j] = new DigitElement(remaining % 10);
+				remaining = (remaining - remaining % 10) / 10;
 				j++;
 				if(groupingMode && i % 3 == 0 && grp >0){
 					digits[length - 1 - j] = new DigitElement(DigitType.GroupSymbol);
@@ -111,7 +111,7 @@ namespace DORDAVIO.Draw{
 				// Offsets are taken from the position captured in Start, so moving the object
 				// afterwards is overwritten by the next redraw. Left shifts the centre right by
 				// half the width, so the left edge stays at basePos.
-				this.transform.position = basePos + new Vector3(0, 0, 0);
+				this.transform.position = basePos;
 				break;
 			case Alignment.Left:
 				this.transform.position = basePos + new Vector3(digitSize.x * realLength / 2, 0, 0);
@@ -127,7 +127,7 @@ namespace DORDAVIO.Draw{
 			Vector3[] normals = new Vector3[4*length];
 			
 			Vector3 aligner = new Vector3(.5f, .5f, 0);
-			Vector3 offset = new Vector3(0, 0, 0);
+			Vector3 offset = Vector3.zero;
 			for(int i=0;i<length; i++){
 				float width = realUVLength;
 				if(digits[i].type == DigitType.GroupSymbol){
@@ -153,28 +153,28 @@ namespace DORDAVIO.Draw{
 				normals[i*4 + 1] = Vector3.back;
 				normals[i*4 + 2] = Vector3.back;
 				normals[i*4 + 3] = Vector3.back;
-				Vector2[] temp1 = new Vector2[4];
+				Vector2[] digitUvs = new Vector2[4];
 				// Types without a case keep four zero UVs.
 				switch(digits[i].type){
 				case DigitType.Digit:
-					temp1 = UvUtils.Instance.getUvZone(digitZones[digits[i].value], material).getUVPoints();
+					digitUvs = UvUtils.Instance.getUvZone(digitZones[digits[i].value], material).getUVPoints();
 					break;
 				case DigitType.Positive:
-					temp1 = UvUtils.Instance.getUvZone(digitZones[10], material).getUVPoints();
+					digitUvs = UvUtils.Instance.getUvZone(digitZones[10], material).getUVPoints();
 					break;
 				case DigitType.Negative:
-					temp1 = UvUtils.Instance.getUvZone(digitZones[11], material).getUVPoints();
+					digitUvs = UvUtils.Instance.getUvZone(digitZones[11], material).getUVPoints();
 					break;
 				case DigitType.GroupSymbol:
-					temp1 = UvUtils.Instance.getUvZone(digitZones[12], material).getUVPoints();
+					digitUvs = UvUtils.Instance.getUvZone(digitZones[12], material).getUVPoints();
 					break;
 				default:
 					break;
 				}
-				uvs[i*4 + 0] = temp1[0];
-				uvs[i*4 + 1] = temp1[1];
-				uvs[i*4 + 2] = temp1[2];
-				uvs[i*4 + 3] = temp1[3];
+				uvs[i*4 + 0] = digitUvs[0];
+				uvs[i*4 + 1] = digitUvs[1];
+				uvs[i*4 + 2] = digitUvs[2];
+				uvs[i*4 + 3] = digitUvs[3];
 			}
 			
 			Mesh mesh = transform.GetComponent<MeshFilter>().mesh;
